@@ -59,10 +59,10 @@ void Meet(Component a, Component b)
     b.gameObject.SendMessage("OnTriggerEnter2D", a.gameObject.GetComponent<Collider2D>());
 }
 
+bool PowerupShown() => powerup != null && powerup.gameObject.activeSelf;
+
 foreach (var word in args)
 {
-    var dot = dots.FirstOrDefault(dot => dot.DotBody != null);
-    bool PowerupShown() => powerup != null && powerup.gameObject.activeSelf;
     if (word == "-" || word.All("WASD".Contains))
     {
         Input.held.Clear();
@@ -75,7 +75,7 @@ foreach (var word in args)
         }
         MonoBehaviour.PassTime(FrameSeconds);
     }
-    else if (word == "dot") { if (dot != null) Meet(player, dot); }
+    else if (word == "dot") { if (dots.FirstOrDefault(dot => dot.DotBody != null) is Dot dot) Meet(player, dot); }
     else if (word == "powerup") { if (PowerupShown()) Meet(player, powerup); }
     else if (word == "enemy") Meet(player, enemies[0]);
     else if (word == "turn") Meet(enemies[0], turnPoint);
